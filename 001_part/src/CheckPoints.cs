@@ -1,0 +1,8 @@
+using UnityEngine;
+
+[System.Serializable]
+public class CheckPoints : MonoBehaviour
+{
+	public Transform worldCamera;
+	public Transform worldPlayer;
+}

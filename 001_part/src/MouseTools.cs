@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class MouseTools
+{
+	public static void hideCursor()
+	{
+		Screen.showCursor = false;
+	}
+}
