@@ -57,6 +57,14 @@ namespace UnityEngine
 		{
 			gameObjectOf(target).keptOnLoad = true;
 		}
+
+		/// <summary>
+		/// Takes the target's GameObject out of the scene.
+		/// </summary>
+		public static void Destroy(Object target)
+		{
+			GameObject.scene.Remove(gameObjectOf(target));
+		}
 	}
 
 	public class Component : Object
