@@ -38,7 +38,13 @@ public class WinRegistryManagerCSharp
         string[] keyAsArray = key.Split(splitChar);
         for (int i = 0; i < keyAsArray.Length - 1; ++i)
         {
+            RegistryKey parentKey = regKey;
             regKey = regKey.OpenSubKey(keyAsArray[i]);
+            // close each subkey once its child is open; the current-user root stays open
+            if (parentKey != Registry.CurrentUser)
+            {
+                parentKey.Close();
+            }
             if (regKey == null)
             {
                 Debug.LogError("Value of Registry Key " + key + " (" + keyAsArray[i] + ") not found!");
@@ -47,8 +53,12 @@ public class WinRegistryManagerCSharp
         }
 
         // A key with no '/' reads the value straight from the current-user root. A non-string
-        // value makes this cast throw rather than fall back to the default.
-        String result = (String)regKey.GetValue(keyAsArray[keyAsArray.Length - 1]);
+        // value reads as null and falls back to the default.
+        String result = regKey.GetValue(keyAsArray[keyAsArray.Length - 1]) as String;
+        if (regKey != Registry.CurrentUser)
+        {
+            regKey.Close();
+        }
         if (result == null)
         {
             Debug.LogError("Value of Registry Key " + key + " (" + keyAsArray[keyAsArray.Length - 1] + ") not found!");
