@@ -18,7 +18,6 @@ public class GameInitScript : MonoBehaviour
 	public void putChildsToSleep(GameObject root, GameStateScript state)
 	{
 		Component[] components = root.GetComponentsInChildren(typeof(Transform));
-		double sleeping_amount = 0;
 		
 		foreach(Component child in components)
 		{
@@ -26,7 +25,6 @@ public class GameInitScript : MonoBehaviour
 			{
 				child.rigidbody.Sleep();
 				state.resetSleeper(child.rigidbody);
-				sleeping_amount = sleeping_amount + 1;
 			}
 		}
 	}
@@ -67,7 +65,6 @@ public class GameInitScript : MonoBehaviour
 		MouseTools.hideCursor();
 		
 		GameStateScript currentState = (GameStateScript) gameState.GetComponent("GameStateScript");
-		InGameUIScript uistate = (InGameUIScript) gameState.GetComponent("InGameUIScript");
 		
 		// Must run before the sleeper pass, which looks up the arrays this fills.
 		resetInitAllRigidBodies(currentState);
@@ -84,7 +81,7 @@ public class GameInitScript : MonoBehaviour
 			{
 				putChildsToSleep(sleeper_root,currentState);
 			}
-		}catch(System.Exception e)
+		}catch(System.Exception)
 		{}
 		
 		int currentCarType = currentState.getCarType();
@@ -103,21 +100,21 @@ public class GameInitScript : MonoBehaviour
 		CheckPoints checkpoints = (CheckPoints) GetComponent("CheckPoints");
 		if (checkpoints != null)
 		{
-			checkpoints.worldCamera = cam as Transform;
-			checkpoints.worldPlayer = player as Transform;
+			checkpoints.worldCamera = cam;
+			checkpoints.worldPlayer = player;
 		}
 		
 		MissionCarCrash mcc = (MissionCarCrash) GetComponent("MissionCarCrash");
 		if (mcc != null)
 		{
-			mcc.worldPlayer = player as Transform;
-			mcc.worldCamera = cam as Transform;
+			mcc.worldPlayer = player;
+			mcc.worldCamera = cam;
 		}
 		
 		ContinuousNitro cn = (ContinuousNitro) GetComponent("ContinuousNitro");
 		if (cn != null)
 		{
-			cn.worldPlayer = player as Transform;
+			cn.worldPlayer = player;
 		}
 		
 		

@@ -90,11 +90,7 @@ public class GameStateScript : MonoBehaviour
 		{
 			main.timeScale = Time.timeScale;
 			
-			var pauseTimeScale = 0.0f;
-
-			Time.timeScale = pauseTimeScale;
-			
-			
+			Time.timeScale = 0;
 		}
 		else 
 			Time.timeScale = main.timeScale;
@@ -203,10 +199,9 @@ public class GameStateScript : MonoBehaviour
 	
 	public void resetSleeper(Rigidbody bo)
 	{
-		int resetedObjectsL = this.resetedObjects.Length;
-		for (int i = 0; i < resetedObjectsL; i++)
+		for (int i = 0; i < resetedObjects.Length; i++)
 		{
-			Rigidbody rb = resetedObjects[i].rigidbody as Rigidbody;
+			Rigidbody rb = resetedObjects[i].rigidbody;
 			
 			if (rb == bo)
 			{
@@ -264,11 +259,10 @@ public class GameStateScript : MonoBehaviour
 		for(int i = 0; i < length; i++)
 		{
 			Transform tx = resetedObjects[i].transform;
-			Transform tx2 = resetedObjects[i].transform;
-			tx2.position = resetedPositions[i];
-			tx2.rotation = resetedRotations[i];
+			tx.position = resetedPositions[i];
+			tx.rotation = resetedRotations[i];
 			
-			Rigidbody rb = resetedObjects[i].rigidbody as Rigidbody;
+			Rigidbody rb = resetedObjects[i].rigidbody;
 			
 			if (rb != null)
 			{
@@ -299,8 +293,6 @@ public class GameStateScript : MonoBehaviour
 	/// </summary>
 	public void Awake()
 	{
-		int levelAmount = (int) GameData.getLevelAmount();
-		
 		if (main == null)
 		{
 			DontDestroyOnLoad(this);
@@ -315,8 +307,6 @@ public class GameStateScript : MonoBehaviour
 			}
 			
 			HighScores.start();
-			
-			UnlockData[] unlocks = new UnlockData[0];
 		}
 		
 		for (int i = 0; i < MAX_RESULTS; i++ )
