@@ -36,17 +36,17 @@ public class GameInitScript : MonoBehaviour
 	public void resetInitAllRigidBodies(GameStateScript state)
 	{
 		Object[] objs = FindObjectsOfType(typeof(GameObject));
-		int their_amount = 0;
+		int bodyAmount = 0;
 		Rigidbody rb = null;
 		
 		foreach(GameObject obj in objs)
 		{
 			rb = (Rigidbody)obj.GetComponent(typeof(Rigidbody));
 			
-			if (rb != null) their_amount = their_amount + 1;
+			if (rb != null) bodyAmount = bodyAmount + 1;
 		}
 		
-		state.resetAllocate(their_amount);
+		state.resetAllocate(bodyAmount);
 		
 		foreach(GameObject obj in objs)
 		{

@@ -197,13 +197,13 @@ public class GameStateScript : MonoBehaviour
 		}
 	}
 	
-	public void resetSleeper(Rigidbody bo)
+	public void resetSleeper(Rigidbody body)
 	{
 		for (int i = 0; i < resetedObjects.Length; i++)
 		{
 			Rigidbody rb = resetedObjects[i].rigidbody;
 			
-			if (rb == bo)
+			if (rb == body)
 			{
 				resetedSleeps[i] = true;
 				break;
@@ -279,7 +279,7 @@ public class GameStateScript : MonoBehaviour
 		
 		UnityEngine.Object[] explosions = FindObjectsOfType(typeof(ExplosionTrigger));
 		
-		foreach(ExplosionTrigger oe in explosions) oe.isTriggered = false;
+		foreach(ExplosionTrigger explosion in explosions) explosion.isTriggered = false;
 		
 		if (isFirst == 1) {
 			InGameUIScript uistate = (InGameUIScript) GetComponent("InGameUIScript");
